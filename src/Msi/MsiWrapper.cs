@@ -91,7 +91,7 @@ namespace Sage.Installation.Msi
         /// <returns>A <see cref="StringCollection"/> of feature names.</returns>
         public static StringCollection GetProductFeatures( Guid productCode )
         {
-            return GetProductFeatures( productCode.ToString() );
+            return GetProductFeatures( productCode.ToString( "B" ) );
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace Sage.Installation.Msi
         /// </returns>
         public static StringCollection GetRelatedProducts( Guid upgradeCode )
         {
-            return GetRelatedProducts( upgradeCode.ToString() );
+            return GetRelatedProducts( upgradeCode.ToString( "B" ) );
         }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace Sage.Installation.Msi
         /// <returns>true is installed.</returns>
         public static bool IsProductInstalled( Guid productCode )
         {
-            return IsProductInstalled( productCode.ToString() );
+            return IsProductInstalled( productCode.ToString( "B" ) );
         }
 
         /// <summary>
@@ -346,7 +346,7 @@ namespace Sage.Installation.Msi
         /// <returns>The version string if installed; otherwise null.</returns>
         public static string GetProductVersionString( Guid productCode )
         {
-            return GetProductVersionString( productCode.ToString() );
+            return GetProductVersionString( productCode.ToString( "B" ) );
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace Sage.Installation.Msi
         /// <returns>true is installed.</returns>
         public static bool IsProductInstalledByUpgradeCode( Guid upgradeCode )
         {
-            return IsProductInstalledByUpgradeCode( upgradeCode.ToString() );
+            return IsProductInstalledByUpgradeCode( upgradeCode.ToString( "B" ) );
         }
 
         /// <summary>
