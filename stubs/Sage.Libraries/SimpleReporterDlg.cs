@@ -1,4 +1,5 @@
 // Stand-in for the maker's Sage.StringUtility library: only what Sage.Installation calls.
+using System.Drawing;
 using System.Windows.Forms;
 using Sage.StringUtility.Reports;
 
@@ -16,18 +17,20 @@ namespace Sage.StringUtility.ComCallableWrappers
         public SimpleReporterDlg( SimpleTableReporter reporter )
         {
             this.Text = reporter.ReportName;
+            this.ClientSize = new Size( 480, 300 );
 
             ListView table = new ListView();
             table.View = View.Details;
             table.Dock = DockStyle.Fill;
             foreach ( string column in reporter.Columns )
             {
-                table.Columns.Add( column, 150 );
+                table.Columns.Add( column );
             }
             foreach ( string[] row in reporter.Rows )
             {
                 table.Items.Add( new ListViewItem( row ) );
             }
+            table.AutoResizeColumns( ColumnHeaderAutoResizeStyle.HeaderSize );
 
             Label description = new Label();
             description.Text = reporter.ReportDescription;
