@@ -205,13 +205,11 @@ unsigned MsiInstallProduct(const char *path, const char *commandLineArgs)
 {
     size_t count;
     struct fact *facts;
-    FILE *package = fopen(path, "r");
     const char *storePath = getenv("MSI_STUB_STORE");
     FILE *store;
 
-    if (package == NULL)
+    if (access(path, R_OK) != 0)
         return InstallPackageOpenFailed;
-    fclose(package);
     if (storePath == NULL || (store = fopen(storePath, "a")) == NULL)
         return InstallServiceFailure;
     facts = read_facts(path, &count);
