@@ -184,6 +184,17 @@ namespace Sage.Installation.Msi
 
         public void KillMsiSetup()
         {
+            // Ends the setup that Setup started while it still runs; Setup then returns with the
+            // ended process's exit code.  Without a running setup there is nothing to end.
+            try
+            {
+                if (m_msiProcess != null && !m_msiProcess.HasExited)
+                    m_msiProcess.Kill();
+            }
+            // The process was never started (Start failed), or it ended in the meantime.
+            catch (InvalidOperationException)
+            {
+            }
         }
 
 

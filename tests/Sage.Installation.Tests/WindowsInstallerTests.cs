@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Sage.Installation.Msi;
 using Xunit;
 
@@ -101,6 +103,30 @@ namespace Sage.Installation.Tests
             Assert.True( MsiWrapper.IsProductInstalled( ProductCode ) );
             Assert.False( missing.GetInstallationStatus() );
             Assert.NotEqual( 0, missing.ExitCode );
+        }
+
+        [Fact]
+        public void MsiInstaller_KillMsiSetup_EndsTheRunningSetup()
+        {
+            string started = Path.Combine( m_folder, "started" );
+            // A setup program of the test's own that runs long once it has said it started.
+            string setup = Path.Combine( m_folder, "setup.sh" );
+            File.WriteAllText( setup, "#!/bin/sh\ntouch \"$1\"\nexec sleep 60\n" );
+            Process.Start( "chmod", "+x \"" + setup + "\"" ).WaitForExit();
+            MsiInstaller installer = new MsiInstaller();
+            installer.KillMsiSetup(); // not started yet: nothing to end
+            Thread setupThread = new Thread( () => installer.Setup( setup, "\"" + started + "\"" ) ) { IsBackground = true };
+            setupThread.Start();
+            Assert.True( SpinWait.SpinUntil( () => File.Exists( started ), 10000 ) );
+
+            installer.KillMsiSetup();
+
+            Assert.True( setupThread.Join( 10000 ) );
+            Assert.False( installer.GetInstallationStatus() );
+            installer.KillMsiSetup(); // already ended
+            MsiInstaller notStarted = new MsiInstaller();
+            notStarted.Setup( Path.Combine( m_folder, "missing.exe" ) );
+            notStarted.KillMsiSetup(); // its process could not be started
         }
 
         [Fact]
