@@ -82,8 +82,12 @@ namespace Sage.Installation.Msi
             {
                 m_installationStatus = false;
                 m_exitCode = -1;
+                return;
             }
 
+            // An earlier Setup's process no longer runs; its handle is released before it is replaced.
+            if (m_msiProcess != null)
+                m_msiProcess.Dispose();
             m_msiProcess = new Process();
 
             // Make sure optional parameters trump a user specificed command line arguments.

@@ -148,7 +148,7 @@ namespace Sage.Installation.Msi
             string component,
             uint index,
             MsiInstallState state,
-            string drive,
+            StringBuilder drive,
             ref uint driveSize,
             [Out] out int cost,
             [Out] out int tempCost );
@@ -204,7 +204,7 @@ namespace Sage.Installation.Msi
         /// </summary>
         /// <param name="productHandle">Product handle obtained from MsiOpenPackage or its variants.</param>
         /// <param name="feature">Name of the selected feature.</param>
-        /// <param name="attributes">If NULL, attributes information is not returned</param>
+        /// <param name="attributes">Receives the attributes of the feature.</param>
         /// <param name="title">Buffer to receive the title information about a feature.</param>
         /// <param name="titleSize">Size of title buffer.</param>
         /// <param name="help">Buffer to receive the title information about a feature.</param>
@@ -214,10 +214,10 @@ namespace Sage.Installation.Msi
         public static extern MsiError MsiGetFeatureInfo(
             IntPtr productHandle,
             string feature,
-            MsiInstallFeatureAttribute attributes,
-            string title,
+            out MsiInstallFeatureAttribute attributes,
+            StringBuilder title,
             ref uint titleSize,
-            string help,
+            StringBuilder help,
             ref uint helpSize );
 
         /// <summary>

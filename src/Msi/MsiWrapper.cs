@@ -228,9 +228,9 @@ namespace Sage.Installation.Msi
                 // as we receive Success.
                 MsiError result = MsiLib.MsiEnumProducts( index++, productCode );
 
-                // Only NoMoreItems ends this loop; any other non-success result still goes on to
-                // the property lookups below with whatever the buffer holds.
-                if ( result == MsiError.NoMoreItems )
+                // NoMoreItems, or any other result than Success, ends this loop; only a product
+                // code that was returned goes on to the property lookups below.
+                if ( result != MsiError.Success )
                 {
                     moreProducts = false;
                 }

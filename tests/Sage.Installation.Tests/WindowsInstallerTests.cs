@@ -125,8 +125,8 @@ namespace Sage.Installation.Tests
             Assert.False( installer.GetInstallationStatus() );
             installer.KillMsiSetup(); // already ended
             MsiInstaller notStarted = new MsiInstaller();
-            notStarted.Setup( Path.Combine( m_folder, "missing.exe" ) );
-            notStarted.KillMsiSetup(); // its process could not be started
+            notStarted.Setup( started );
+            notStarted.KillMsiSetup(); // its process could not be started: the file is no program
         }
 
         [Fact]
