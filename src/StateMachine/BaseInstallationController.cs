@@ -108,6 +108,7 @@ namespace Sage.Installation.StateMachine
                 state.Reset();
             }
 
+            this.m_exitCode = 0;
             this.m_exitCodeMessage = null;
             this.m_currentState = null;
 
@@ -213,8 +214,7 @@ namespace Sage.Installation.StateMachine
             {
                 this.OnStart();
 
-                // A null first state runs nothing and the run finishes with the previous exit
-                // code, zero on a first run.
+                // A null first state runs nothing and the run finishes with exit code zero.
                 if ( firstState != null )
                 {
                     this.handleStateExecution( firstState );

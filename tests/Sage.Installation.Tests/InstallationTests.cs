@@ -32,7 +32,8 @@ namespace Sage.Installation.Tests
         public void Install_AFailingState_HandsItsExitCodeAndMessageToTheInstallation()
         {
             TestConfig config = new TestConfig();
-            TestInstallation installation = new TestInstallation( config, state => state.Fail( 1603, "The disk is full." ) );
+            bool diskFull = true;
+            TestInstallation installation = new TestInstallation( config, state => { if ( diskFull ) state.Fail( 1603, "The disk is full." ); } );
 
             installation.Install();
 
@@ -42,6 +43,14 @@ namespace Sage.Installation.Tests
             Assert.Contains( Text( "OnFinishedNOKMsg" ), config.Notifier.Lines );
             Assert.Contains( "The disk is full.", config.Notifier.Lines );
             Assert.Equal( new[] { "Sample Failed: The disk is full." }, config.Notifier.MessageBoxes );
+
+            // Run again once the disk has room: the earlier failure is not reported again.
+            diskFull = false;
+            installation.Install();
+
+            Assert.Equal( 0, installation.ExitCode );
+            Assert.Null( installation.ExitCodeMessage );
+            Assert.Single( config.Notifier.MessageBoxes );
         }
 
         [Fact]
