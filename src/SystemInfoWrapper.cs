@@ -49,13 +49,13 @@ namespace Sage.Installation
         {
             /// <summary>
             /// Fields are laid out sequentially, so their order must match the native SYSTEM_INFO,
-            /// with the union first.
+            /// with the union first; the two addresses and the processor mask are pointer-sized.
             /// </summary>
             internal _PROCESSOR_INFO_UNION uProcessorInfo;
             public UInt32 dwPageSize;
-            public UInt32 lpMinimumApplicationAddress;
-            public UInt32 lpMaximumApplicationAddress;
-            public UInt32 dwActiveProcessorMask;
+            public UIntPtr lpMinimumApplicationAddress;
+            public UIntPtr lpMaximumApplicationAddress;
+            public UIntPtr dwActiveProcessorMask;
             public UInt32 dwNumberOfProcessors;
             public UInt32 dwProcessorType;
             public UInt32 dwAllocationGranularity;

@@ -1,6 +1,7 @@
 /*
- * Stand-in for kernel32.dll's GetSystemInfo, built as libkernel32.so for Mono: fills the
- * 32-bit SYSTEM_INFO that Sage.Installation's SystemInfoWrapper declares from this machine.
+ * Stand-in for kernel32.dll's GetSystemInfo, built as libkernel32.so for Mono: fills
+ * SYSTEM_INFO as Windows lays it out, its addresses and processor mask pointer-sized, from
+ * this machine.
  */
 #define _GNU_SOURCE
 #include <sched.h>
@@ -12,9 +13,9 @@ typedef struct
     uint16_t wProcessorArchitecture;
     uint16_t wReserved;
     uint32_t dwPageSize;
-    uint32_t lpMinimumApplicationAddress;
-    uint32_t lpMaximumApplicationAddress;
-    uint32_t dwActiveProcessorMask;
+    uintptr_t lpMinimumApplicationAddress;
+    uintptr_t lpMaximumApplicationAddress;
+    uintptr_t dwActiveProcessorMask;
     uint32_t dwNumberOfProcessors;
     uint32_t dwProcessorType;
     uint32_t dwAllocationGranularity;
@@ -44,9 +45,9 @@ void GetSystemInfo(SYSTEM_INFO *info)
     info->dwNumberOfProcessors = sysconf(_SC_NPROCESSORS_ONLN);
     info->dwActiveProcessorMask = 0;
     if (sched_getaffinity(0, sizeof active, &active) == 0)
-        for (int cpu = 0; cpu < 32; cpu++)
+        for (unsigned cpu = 0; cpu < 8 * sizeof info->dwActiveProcessorMask; cpu++)
             if (CPU_ISSET(cpu, &active))
-                info->dwActiveProcessorMask |= 1u << cpu;
+                info->dwActiveProcessorMask |= (uintptr_t) 1 << cpu;
     /* Memory is mapped a page at a time here. */
     info->dwAllocationGranularity = info->dwPageSize;
 }
