@@ -102,16 +102,16 @@ namespace Sage.Installation.Msi
         public static StringCollection GetProductFeatures( string productCode )
         {
             StringCollection rv = new StringCollection();
-            bool moreProducts = true;
+            bool moreFeatures = true;
             uint index = 0;
             // Feature names are not GUIDs, so a larger buffer than the 39-character standard is
             // used for both the feature and its parent.
-            uint bufferSize = 1000;
+            int bufferSize = 1000;
 
             // "feature" and "parent" are StringBuilders that will receive the retrieved
             // values. 
-            StringBuilder feature = new StringBuilder( (int) bufferSize );
-            StringBuilder parent = new StringBuilder( (int) bufferSize );
+            StringBuilder feature = new StringBuilder( bufferSize );
+            StringBuilder parent = new StringBuilder( bufferSize );
 
             do
             {
@@ -120,7 +120,7 @@ namespace Sage.Installation.Msi
 
                 if ( result == MsiError.NoMoreItems )
                 {
-                    moreProducts = false;
+                    moreFeatures = false;
                 }
                 else if ( result == MsiError.Success )
                 {
@@ -132,10 +132,10 @@ namespace Sage.Installation.Msi
                 {
                     // An unknown product or other failure ends enumeration and yields whatever was
                     // gathered so far, possibly an empty collection.
-                    moreProducts = false;
+                    moreFeatures = false;
                 }
             }
-            while ( moreProducts );
+            while ( moreFeatures );
 
             return rv;
         }
