@@ -428,7 +428,7 @@ namespace Sage.Installation.Msi
                     System.IO.Path.DirectorySeparatorChar,
                     MsiLib.MsiLibName );
                 
-                MsiError result = MsiLib.MsiGetFileVersion(
+                MsiLib.MsiGetFileVersion(
                     fullPathToMsi,
                     fileVersion,
                     ref fileVersionSize,
@@ -437,9 +437,7 @@ namespace Sage.Installation.Msi
 
                 // The API result is not checked; if the call failed the empty or malformed string
                 // makes the Version constructor throw and the catch handles it.
-                string riVersion = fileVersion.ToString();
-
-                return new Version( riVersion );
+                return new Version( fileVersion.ToString() );
             }
             catch ( Exception ex )
             {
