@@ -229,7 +229,7 @@ namespace Sage.Installation.Msi
             //          A restart is required to complete the install.
             //          This message is indicated by the return value of the MsiInstallProduct
             //          and MsiConfigureProduct functions.
-            if (m_exitCode == 3010)
+            if (m_exitCode == (int)MsiError.SucessRebootRequired)
                 return true;
 
             // The install failed -- report it via the exit code mechanism.
